@@ -1,5 +1,5 @@
-# Stand-in for the promo-list host, which can't be had here: serves this folder's files on 127.0.0.1,
-# on the port given (or a free one), and answers a proxied request (GET http://host/path) with the file
+# Stand-in for the promo-list host, which can't be had here: serves this folder's files on a free port
+# of 127.0.0.1, and answers a proxied request (GET http://host/path) with the file
 # of that path. It prints its port, then runs until its standard input closes.
 import http.server, os, sys, threading, urllib.parse
 
@@ -11,7 +11,7 @@ class Handler(http.server.SimpleHTTPRequestHandler):
         pass
 
 os.chdir(os.path.dirname(os.path.abspath(__file__)))
-server = http.server.ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1]) if len(sys.argv) > 1 else 0), Handler)
+server = http.server.ThreadingHTTPServer(("127.0.0.1", 0), Handler)
 print(server.server_address[1], flush=True)
 threading.Thread(target=server.serve_forever, daemon=True).start()
 sys.stdin.read()
