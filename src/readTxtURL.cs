@@ -19,11 +19,9 @@ public class readTxtURL  : MonoBehaviour {
 	public GameObject iconTex; // for Image type display
 
 
-	public void Start(){
+	public IEnumerator Start(){
 		//References the function - which renders the rndCheck
-		StartCoroutine(rndCheck());
-		// Both downloads run at once; Check uses whatever rndNumber holds when titles.txt arrives,
-		// which is 0 until rndCheck has finished.
+		yield return StartCoroutine(rndCheck());
 		StartCoroutine(Check());
 	}
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 		const float frameTime = 0.02f;
 		public static bool quit;
 		static List<GameObject> objects = new List<GameObject>();
-		static List<(IEnumerator routine, int frame, double until)> routines = new List<(IEnumerator, int, double)>();
+		static List<(Coroutine coroutine, int frame, double until)> routines = new List<(Coroutine, int, double)>();
 		static int frame;
 		static double time;
 
@@ -54,26 +54,30 @@ namespace UnityEngine
 						}
 						Call(script, "Update", null);
 					}
-			// A yielded null or WWW resumes on the next frame, a WaitForSeconds once its game time is up.
+			// A yielded null or WWW resumes on the next frame, a WaitForSeconds once its game time is up,
+			// a Coroutine once that coroutine has ended.
 			foreach (var waiting in routines.ToArray())
-				if (waiting.frame < frame && waiting.until <= time + 1e-6)
+				if (waiting.frame < frame && waiting.until <= time + 1e-6 && !(waiting.coroutine.routine.Current is Coroutine { done: false }))
 				{
 					routines.Remove(waiting);
-					Resume(waiting.routine);
+					Resume(waiting.coroutine);
 				}
 		}
 
-		internal static void Resume(IEnumerator routine)
+		internal static void Resume(Coroutine coroutine)
 		{
-			if (routine.MoveNext())
-				routines.Add((routine, frame, time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
+			if (coroutine.routine.MoveNext())
+				routines.Add((coroutine, frame, time + ((coroutine.routine.Current as WaitForSeconds)?.seconds ?? 0)));
+			else
+				coroutine.done = true;
 		}
 
 		internal static void Call(object script, string methodName, object value)
 		{
 			MethodInfo method = script.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			if (method != null)
-				method.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value ?? Type.Missing });
+			// A method that returns an IEnumerator (Start among them) runs as a coroutine.
+			if (method != null && method.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value ?? Type.Missing }) is IEnumerator routine)
+				Resume(new Coroutine { routine = routine });
 		}
 	}
 
@@ -137,10 +141,18 @@ namespace UnityEngine
 	{
 		internal bool started;
 
-		public void StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Engine.Resume(routine);
+			Coroutine coroutine = new Coroutine { routine = routine };
+			Engine.Resume(coroutine);
+			return coroutine;
 		}
+	}
+
+	public class Coroutine
+	{
+		internal IEnumerator routine;
+		internal bool done;
 	}
 
 	public class Transform : Component
