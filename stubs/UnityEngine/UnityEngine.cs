@@ -72,12 +72,12 @@ namespace UnityEngine
 				coroutine.done = true;
 		}
 
-		internal static void Call(object script, string methodName, object value)
+		internal static void Call(MonoBehaviour script, string methodName, object value)
 		{
 			MethodInfo method = script.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			// A method that returns an IEnumerator (Start among them) runs as a coroutine.
 			if (method != null && method.Invoke(script, method.GetParameters().Length == 0 ? null : new[] { value ?? Type.Missing }) is IEnumerator routine)
-				Resume(new Coroutine { routine = routine });
+				script.StartCoroutine(routine);
 		}
 	}
 
